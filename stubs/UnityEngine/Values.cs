@@ -229,11 +229,11 @@ namespace UnityEngine
 	public class WWW
 	{
 		/// <summary>
-		/// Form URL encoding: a space becomes +.
+		/// Form URL encoding: all but letters, digits and -_.~ is escaped, and a space becomes +.
 		/// </summary>
 		public static string EscapeURL(string s)
 		{
-			return System.Net.WebUtility.UrlEncode(s);
+			return Uri.EscapeDataString(s).Replace("%20", "+");
 		}
 	}
 
