@@ -26,9 +26,7 @@ namespace GoogleMobileAds.Api {
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs {
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class BannerView {
 		private readonly string description;
