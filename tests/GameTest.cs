@@ -36,9 +36,13 @@ public abstract class GameTest : IDisposable
 		return text;
 	}
 
-	protected T Of<T>(GameObject g)
+	/// <summary>
+	/// Stores an encrypted best score and starts the game again.
+	/// </summary>
+	protected void StoreBest(int best)
 	{
-		return g.GetComponent<T>();
+		scene.mainCamera.GetComponent<PlayerPrefManager>().SetString("GOAWAY", "" + best);
+		scene = Scene.Load();
 	}
 
 	protected void GameOverAndWait()

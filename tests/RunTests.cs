@@ -12,14 +12,14 @@ public class RunTests : GameTest
 	[Fact]
 	public void TapStartsTheRun()
 	{
-		Material sky = Of<Renderer>(scene.background).material;
+		Material sky = scene.background.GetComponent<Renderer>().material;
 		scene.Tap();
 		scene.Frames(1);
 		Assert.Equal(GameControllerScript.STARTED, scene.game.GetGameState());
 		Assert.False(scene.menuCanvas.activeSelf);
 		Assert.True(scene.gameCanvas.activeSelf);
-		Assert.True(Of<Animator>(scene.princessParent).GetBool("Runaway"));
-		Assert.Equal(9.8f, Of<Rigidbody2D>(scene.hero).velocity.x, 3);
+		Assert.True(scene.princessParent.GetComponent<Animator>().GetBool("Runaway"));
+		Assert.Equal(9.8f, scene.hero.GetComponent<Rigidbody2D>().velocity.x, 3);
 		Vector3 cam = scene.mainCamera.transform.position;
 		Assert.Equal((scene.hero.transform.position.x + 2, 0f, -10f), (cam.x, cam.y, cam.z));
 		float offset = sky.mainTextureOffset.x;
@@ -38,10 +38,10 @@ public class RunTests : GameTest
 		scene.Tap();
 		Printed();
 		scene.Swipe(200);
-		Vector2 velocity = Of<Rigidbody2D>(scene.hero).velocity;
+		Vector2 velocity = scene.hero.GetComponent<Rigidbody2D>().velocity;
 		Assert.Equal((9.4f, 15f), ((float)System.Math.Round(velocity.x, 3), velocity.y));
 		Assert.Contains("sound: jump", Printed());
-		Animator anim = Of<Animator>(scene.hero);
+		Animator anim = scene.hero.GetComponent<Animator>();
 		scene.Swipe(-200);
 		Assert.True(anim.GetBool("Roll"));
 		Assert.Contains("sound: roll", Printed());
@@ -59,8 +59,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void LeavingAPointTriggerScores()
 	{
-		Of<PlayerPrefManager>(scene.mainCamera).SetString("GOAWAY", "2");
-		scene = Scene.Load();
+		StoreBest(2);
 		scene.Tap();
 		Printed();
 		Assert.True(scene.Point());
@@ -75,18 +74,18 @@ public class RunTests : GameTest
 	[Fact]
 	public void EveryTenPointsLevelsUp()
 	{
-		Animator hero = Of<Animator>(scene.hero);
-		AudioSource music = Of<AudioSource>(scene.game.BGMusicManager);
+		Animator hero = scene.hero.GetComponent<Animator>();
+		AudioSource music = scene.game.BGMusicManager.GetComponent<AudioSource>();
 		scene.Tap();
 		Printed();
 		for (int i = 0; i < 10; i++) {
 			scene.Point();
 		}
 		scene.Frames(1);
-		Assert.Equal(9.9f, Of<Rigidbody2D>(scene.hero).velocity.x, 3);
+		Assert.Equal(9.9f, scene.hero.GetComponent<Rigidbody2D>().velocity.x, 3);
 		Assert.Equal(1.02f, music.pitch, 4);
 		Assert.Contains("sound: levelup", Printed());
-		Assert.True(Of<Animator>(scene.levelUp).GetBool("Show"));
+		Assert.True(scene.levelUp.GetComponent<Animator>().GetBool("Show"));
 		Assert.True(scene.speechbubble.activeSelf);
 		Assert.Equal("apprentice", hero.runtimeAnimatorController.name);
 		scene.Frames(101);
@@ -97,7 +96,7 @@ public class RunTests : GameTest
 		}
 		hero.Play("Jump");
 		scene.Frames(1);
-		Assert.Equal(10.0f, Of<Rigidbody2D>(scene.hero).velocity.x, 3);
+		Assert.Equal(10.0f, scene.hero.GetComponent<Rigidbody2D>().velocity.x, 3);
 		Assert.Equal(1.03f, music.pitch, 4);
 		Assert.False(scene.speechbubble.activeSelf);
 		Assert.Equal("apprentice", hero.runtimeAnimatorController.name);
@@ -134,7 +133,7 @@ public class RunTests : GameTest
 		scene.Point();
 		scene.Point();
 		Printed();
-		Material sky = Of<Renderer>(scene.background).material;
+		Material sky = scene.background.GetComponent<Renderer>().material;
 		Assert.True(scene.Pipe());
 		string printed = Printed();
 		foreach (string sound in new[] { "collision", "gameover", "newbest" }) {
@@ -143,10 +142,10 @@ public class RunTests : GameTest
 		Assert.True(scene.gameOverCanvas.activeSelf);
 		Assert.False(scene.gameCanvas.activeSelf);
 		Assert.Equal(("SCORE: 2", "BEST: 2", true), (scene.finalScore.text, scene.best.text, scene.newBest.enabled));
-		Assert.Equal("2", Of<PlayerPrefManager>(scene.mainCamera).GetString("GOAWAY"));
+		Assert.Equal("2", scene.mainCamera.GetComponent<PlayerPrefManager>().GetString("GOAWAY"));
 		Assert.NotEqual("2", PlayerPrefs.GetString("GOAWAY"));
-		Assert.True(Of<Animator>(scene.hero).GetBool("Dead"));
-		Assert.False(Of<AudioSource>(scene.game.BGMusicManager).isPlaying);
+		Assert.True(scene.hero.GetComponent<Animator>().GetBool("Dead"));
+		Assert.False(scene.game.BGMusicManager.GetComponent<AudioSource>().isPlaying);
 		float offset = sky.mainTextureOffset.x;
 		scene.Tap();
 		Assert.Equal(GameControllerScript.GAMEOVER, scene.game.GetGameState());
@@ -161,8 +160,8 @@ public class RunTests : GameTest
 	{
 		scene.Tap();
 		scene.Fall();
-		Assert.True(Of<Animator>(scene.hero).GetBool("Dead"));
-		Assert.True(Of<Rigidbody2D>(scene.hero).isKinematic);
+		Assert.True(scene.hero.GetComponent<Animator>().GetBool("Dead"));
+		Assert.True(scene.hero.GetComponent<Rigidbody2D>().isKinematic);
 		Assert.Equal(GameControllerScript.GAMEOVER, scene.game.GetGameState());
 		Assert.True(scene.gameOverCanvas.activeSelf);
 		Assert.Equal("BEST: 0", scene.best.text);
@@ -181,8 +180,8 @@ public class RunTests : GameTest
 		Assert.False(scene.newBest.enabled);
 		Assert.Equal(new[] { 1.8f, 5.8f, 9.8f }, GroundXs());
 		Assert.Equal(new Vector3(0, 0, -9).ToString(), scene.hero.transform.position.ToString());
-		Assert.False(Of<Rigidbody2D>(scene.hero).isKinematic);
-		Assert.Equal(Of<Renderer>(scene.background).material.name.Last(), Of<Renderer>(scene.midground).material.name.Last());
+		Assert.False(scene.hero.GetComponent<Rigidbody2D>().isKinematic);
+		Assert.Equal(scene.background.GetComponent<Renderer>().material.name.Last(), scene.midground.GetComponent<Renderer>().material.name.Last());
 		scene.Frames(1);
 		Assert.Equal(new Vector3(2, 0, -10).ToString(), scene.mainCamera.transform.position.ToString());
 

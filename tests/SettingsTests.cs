@@ -6,12 +6,6 @@ using Xunit;
 
 public class SettingsTests : GameTest
 {
-	private void StoreBest(int best)
-	{
-		Of<PlayerPrefManager>(scene.mainCamera).SetString("GOAWAY", "" + best);
-		scene = Scene.Load();
-	}
-
 	private string Share(int score)
 	{
 		for (int i = 0; i < score; i++) {
@@ -25,7 +19,7 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void HighScoreStoreKeepsValuesEncrypted()
 	{
-		PlayerPrefManager store = Of<PlayerPrefManager>(scene.mainCamera);
+		PlayerPrefManager store = scene.mainCamera.GetComponent<PlayerPrefManager>();
 		store.SetString("GOAWAY", "47");
 		Assert.Equal("47", store.GetString("GOAWAY"));
 		Assert.NotEqual("47", PlayerPrefs.GetString("GOAWAY"));
@@ -37,12 +31,12 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void MuteHoldsAtTheNextStart()
 	{
-		AudioSource effects = Of<AudioSource>(scene.game.SoundManager), music = Of<AudioSource>(scene.game.BGMusicManager);
+		AudioSource effects = scene.game.SoundManager.GetComponent<AudioSource>(), music = scene.game.BGMusicManager.GetComponent<AudioSource>();
 		Assert.True(scene.Press("mute"));
 		Assert.Equal((false, true), (scene.buttons["mute"].activeSelf, scene.buttons["unmute"].activeSelf));
 		Assert.True(effects.mute && music.mute);
 		scene = Scene.Load();
-		effects = Of<AudioSource>(scene.game.SoundManager);
+		effects = scene.game.SoundManager.GetComponent<AudioSource>();
 		Assert.Equal((false, true), (scene.buttons["mute"].activeSelf, scene.buttons["unmute"].activeSelf));
 		Assert.True(effects.mute);
 		scene.Tap();
@@ -68,7 +62,7 @@ public class SettingsTests : GameTest
 		PlayerPrefs.SetInt("DONTTOUCHTHIS", 5);
 		scene = Scene.Load();
 		Assert.Equal("HISCORE: 47\nPALADIN", scene.hiscore.text);
-		Assert.Equal("47", Of<PlayerPrefManager>(scene.mainCamera).GetString("GOAWAY"));
+		Assert.Equal("47", scene.mainCamera.GetComponent<PlayerPrefManager>().GetString("GOAWAY"));
 	}
 
 	[Fact]
@@ -123,7 +117,7 @@ public class SettingsTests : GameTest
 	public void ClickedButtonsShiftAndDimForAMoment()
 	{
 		Transform leaderboard = scene.buttons["leaderboard"].transform;
-		Material shade = Of<Renderer>(scene.buttons["leaderboard"]).material;
+		Material shade = scene.buttons["leaderboard"].GetComponent<Renderer>().material;
 		scene.Press("achievements");
 		Assert.Equal((-380.05f, 0.8f), (leaderboard.localPosition.y, shade.color.a));
 		Assert.Equal(-380.05f, scene.buttons["achievements"].transform.localPosition.y);
@@ -157,7 +151,7 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void HiscoreTitlesChangeAtTheBandEdges()
 	{
-		HUDScript hud = Of<HUDScript>(scene.mainCamera);
+		HUDScript hud = scene.mainCamera.GetComponent<HUDScript>();
 		foreach (var band in new[] { (9, "NOOB"), (10, "APPRENTICE"), (99, "LEGEND"), (100, "GOD") }) {
 			hud.ShowHiscore(band.Item1);
 			Assert.Equal("HISCORE: " + band.Item1 + "\n" + band.Item2, scene.hiscore.text);
