@@ -41,8 +41,7 @@ public class BGMusicScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Pitch is not reset on restart, so it stays at the last level's value until the next level
-	/// up.
+	/// Each level up raises the pitch; each restart puts it back to 1.
 	/// </summary>
 	public void SetBGMusicPitch(float pitch)
 	{

@@ -128,6 +128,7 @@ public class GameControllerScript : MonoBehaviour
 		MenuCanvas.SetActive(true);
 		GameOverCanvas.SetActive(false);
 		BGMusicManagerScript.PlayBackgroundMusic();
+		BGMusicManagerScript.SetBGMusicPitch(1.0f);
 		
 		//CALCULATE SPEED
 		maxSpeed = (currentLevel == 0) ? 0.0f : (currentLevel-1) * 0.1f;
@@ -322,12 +323,12 @@ public class GameControllerScript : MonoBehaviour
 			hud.End();
 			BGMusicManagerScript.StopBackgroundMusic();
 			
-			// Only the in-memory best is updated here; nothing is submitted to the leaderboard at
-			// game over.
+			// A new best is reported to the leaderboard and achievements at once.
 			if (currentScore > hiScore) {
 				hiScore = currentScore;
 				sms.PlayNewBestSound();
 				hud.ShowNewBest();
+				SaveAndSubmitScores(hiScore);
 			}
 
 		}

@@ -33,7 +33,11 @@ public class GoogleAdsScript : MonoBehaviour {
 	
 	void OnDestroy()
 	{
-	    // Clean up the Interstitial
+	    // Clean up the Banner and Interstitial
+	    if (bannerView != null)
+	    {
+	        bannerView.Destroy();
+	    }
 	    if (interstitial != null)
 	    {
 	        interstitial.Destroy();
@@ -78,12 +82,16 @@ public class GoogleAdsScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each call makes a new ad object and attaches its own closed handler, so a new ad is loaded
-	/// after each show.
+	/// Each call destroys the old ad object, makes a new one and attaches its own closed handler, so
+	/// a new ad is loaded after each show.
 	/// </summary>
 	public void RequestInterstitial()
 	{
 		string adUnitId = androidInterstitialId;
+	    if (interstitial != null)
+	    {
+	        interstitial.Destroy();
+	    }
 	    // Create an interstitial.
 	    interstitial = new InterstitialAd(adUnitId);
 		interstitial.OnAdClosed += HandleInterstitialClosed;

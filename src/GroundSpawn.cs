@@ -218,7 +218,7 @@ public class GroundSpawn : MonoBehaviour {
 					returnObj = GetPooledObject(1);
 					returnObj.transform.position = newPos;
 					lastx = returnObj.transform.position.x;
-					existingObjPosX.Add(this.transform.position.x);
+					existingObjPosX.Add(newPos.x);
 				}
 				else if(arrangements[counter] == 2)
 				{
@@ -231,7 +231,7 @@ public class GroundSpawn : MonoBehaviour {
 
 					GameObject temp = GetPooledObject(2);
 					temp.transform.position = pos1;
-					existingObjPosX.Add(this.transform.position.x);
+					existingObjPosX.Add(newPos.x);
 				}
 				else
 				{

@@ -132,7 +132,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 		if (!grounded){
 			// In the air the hero moves 0.4 slower than on the ground, e.g. 9.4 instead of 9.8 at
 			// the start speed.
-			GetComponent<Rigidbody2D>().velocity = new Vector2(move * maxSpeed - 0.4f, GetComponent<Rigidbody2D>().velocity.y);
+			GetComponent<Rigidbody2D>().velocity = new Vector2(move * (maxSpeed - 0.4f), GetComponent<Rigidbody2D>().velocity.y);
 		}
 		
 		// If the player should jump...

@@ -139,6 +139,7 @@ public class RunTests : GameTest
 		foreach (string sound in new[] { "collision", "gameover", "newbest" }) {
 			Assert.Contains("sound: " + sound, printed);
 		}
+		Assert.Contains("reported YOUR_LEADERBOARD_ID: score 2", printed);
 		Assert.True(scene.gameOverCanvas.activeSelf);
 		Assert.False(scene.gameCanvas.activeSelf);
 		Assert.Equal(("SCORE: 2", "BEST: 2", true), (scene.finalScore.text, scene.best.text, scene.newBest.enabled));
@@ -192,6 +193,6 @@ public class RunTests : GameTest
 		GameOverAndWait();
 		Printed();
 		scene.Tap();
-		Assert.Matches("interstitial .* shown\\s+ad: interstitial .* loaded", Printed());
+		Assert.Matches("interstitial .* shown\\s+ad: interstitial .* destroyed\\s+ad: interstitial .* loaded", Printed());
 	}
 }
