@@ -58,13 +58,13 @@ public class UserInputScript : MonoBehaviour {
 						// skipped.
 						return;
 					} 
-					// State 0 starts the game and state 2 restarts it. Taps in any other state do
-					// nothing.
+					// A tap starts the game from the menu and restarts it after game over. Taps in
+					// any other state do nothing.
 					int state = gc.GetGameState();
-					if(state == 0){ //main
+					if(state == GameControllerScript.NOTSTARTED){
 					    gc.StartGame();
 					}
-					else if(state == 2){ // gameover
+					else if(state == GameControllerScript.GAMEOVER){
 						gc.RestartGame();
 					}
 				}
