@@ -57,7 +57,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 	/// intervalTime is not used; the flash stays on for exactly time seconds.
 	/// </summary>
 	IEnumerator Flash(float time, float intervalTime) {
-		GUITexture whiteflash = (GUITexture)whiteflashGM.GetComponent<GUITexture>();
+		GUITexture whiteflash = whiteflashGM.GetComponent<GUITexture>();
 		whiteflash.enabled = true;
 		yield return new WaitForSeconds(time);
 		whiteflash.enabled = false;
@@ -154,37 +154,37 @@ public class PlatformerCharacter2D : MonoBehaviour
 	{
 		switch(level) {
 			case 1:
-				anim.runtimeAnimatorController = noob as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = noob;
 				break;
 			case 2:
-				anim.runtimeAnimatorController = apprentice as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = apprentice;
 				break;
 			case 3:
-				anim.runtimeAnimatorController = knight as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = knight;
 				break;
 			case 4:
-				anim.runtimeAnimatorController = yellow as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = yellow;
 				break;
 			case 5:
-				anim.runtimeAnimatorController = purple as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = purple;
 				break;
 			case 6:
-				anim.runtimeAnimatorController = brown as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = brown;
 				break;
 			case 7:
-				anim.runtimeAnimatorController = blue as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = blue;
 				break;
 			case 8:
-				anim.runtimeAnimatorController = master as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = master;
 				break;
 			case 9:
-				anim.runtimeAnimatorController = grandmaster as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = grandmaster;
 				break;
 			case 10:
-				anim.runtimeAnimatorController = gray as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = gray;
 				break;
 			case 11:
-				anim.runtimeAnimatorController = god as RuntimeAnimatorController;
+				anim.runtimeAnimatorController = god;
 				break;
 		}
 	}
