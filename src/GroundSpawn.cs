@@ -52,21 +52,21 @@ public class GroundSpawn : MonoBehaviour {
 		/* Fill objs*/
 		for(int i=0;i<POOLSIZE;i++)
 		{
-				GameObject test1 = (GameObject) Instantiate(obj[0], offScreenPos, Quaternion.identity);
-				flatlandPool.Add(test1);
-				allFlatLands[i] = test1;
+				GameObject flatLand = (GameObject) Instantiate(obj[0], offScreenPos, Quaternion.identity);
+				flatlandPool.Add(flatLand);
+				allFlatLands[i] = flatLand;
 		}
 		for(int i=0;i<POOLSIZE;i++)
 		{
-				GameObject test2 = (GameObject) Instantiate(obj[1], offScreenPos, Quaternion.identity);
-				holelandPool.Add(test2);
-				allHoleLands[i] = test2;
+				GameObject holeLand = (GameObject) Instantiate(obj[1], offScreenPos, Quaternion.identity);
+				holelandPool.Add(holeLand);
+				allHoleLands[i] = holeLand;
 		}
 		for(int i=0;i<POOLSIZE;i++)
 		{
-				GameObject test3 = (GameObject) Instantiate(obj[2], offScreenPos, Quaternion.identity);
-				pipePool.Add(test3);
-				allPipes[i] = test3;
+				GameObject pipe = (GameObject) Instantiate(obj[2], offScreenPos, Quaternion.identity);
+				pipePool.Add(pipe);
+				allPipes[i] = pipe;
 		}
 		// The first piece fixes the spacing. Every later piece sits one sprite width (groundsize)
 		// to the right of the previous one.
@@ -224,13 +224,13 @@ public class GroundSpawn : MonoBehaviour {
 				{
 					// The pipe shares the new piece's x and sits 6 units above the spawner's own
 					// y.
-					Vector3 pos1 = new Vector3(newPos.x,transform.position.y+6F,-9f);
+					Vector3 pipePos = new Vector3(newPos.x,transform.position.y+6F,-9f);
 					returnObj = GetPooledObject(0);
 					returnObj.transform.position = newPos;
 					lastx = returnObj.transform.position.x;
 
-					GameObject temp = GetPooledObject(2);
-					temp.transform.position = pos1;
+					GameObject pipe = GetPooledObject(2);
+					pipe.transform.position = pipePos;
 					existingObjPosX.Add(newPos.x);
 				}
 				else
@@ -261,13 +261,13 @@ public class GroundSpawn : MonoBehaviour {
 					break;
 				case 3:
 				case 4:
-					Vector3 pos1 = new Vector3(newPos.x,transform.position.y+6F,-9f);
+					Vector3 pipePos = new Vector3(newPos.x,transform.position.y+6F,-9f);
 					returnObj = GetPooledObject(0);
 					returnObj.transform.position = newPos;
 					lastx = returnObj.transform.position.x;
 
-					GameObject temp = GetPooledObject(2);
-					temp.transform.position = pos1;
+					GameObject pipe = GetPooledObject(2);
+					pipe.transform.position = pipePos;
 
 					break;
 				default: 
