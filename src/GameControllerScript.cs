@@ -37,7 +37,7 @@ public class GameControllerScript : MonoBehaviour
 	public const int GAMEOVER = 2;
 	private int currentScore;
 	private int currentLevel = 1;
-	private float maxSpeed;
+	private float speedBonus;
 	public GameObject princess;
 	public GameObject princessParent;
 	Animator princessAnimator;
@@ -131,9 +131,9 @@ public class GameControllerScript : MonoBehaviour
 		BGMusicManagerScript.SetBGMusicPitch(1.0f);
 		
 		//CALCULATE SPEED
-		maxSpeed = (currentLevel == 0) ? 0.0f : (currentLevel-1) * 0.1f;
+		speedBonus = (currentLevel == 0) ? 0.0f : (currentLevel-1) * 0.1f;
 
-		character.SetMaxSpeed(STARTSPEED + maxSpeed);
+		character.SetMaxSpeed(STARTSPEED + speedBonus);
 		
 		character.SwitchLevel(1);
 		if (isMuted) {
@@ -187,8 +187,8 @@ public class GameControllerScript : MonoBehaviour
 	/// </summary>
 	private void LevelUp(int level) {
 		if (currentLevel != level) {
-			maxSpeed = (level-1) * 0.1f;
-			character.SetMaxSpeed(STARTSPEED + maxSpeed);
+			speedBonus = (level-1) * 0.1f;
+			character.SetMaxSpeed(STARTSPEED + speedBonus);
 			BGMusicManagerScript.SetBGMusicPitch(1 + level * 0.01f);
 			if (level % 2 == 0) {
 				StartCoroutine(ShowSpeechBubble(2.0f));
