@@ -18,9 +18,7 @@ public class ButtonScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	if (Input.GetMouseButtonDown(0)) {
-				GameObject otherObject = null;
-				
-				otherObject = GetClickedGameObject();
+				GameObject otherObject = GetClickedGameObject();
 	
 				if (otherObject != null && otherObject.transform.tag == this.transform.tag) {
 					StartCoroutine(ShiftDown(0.1f));

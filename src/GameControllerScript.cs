@@ -416,9 +416,8 @@ public class GameControllerScript : MonoBehaviour
 			title = "I AM GOD!!!";
 		}
 		title = title + " I scored "+currentScore+" on SaveThePrincess. Get it here:";
-		string link = string.Empty;
+		string link = androidURL;
 		string hashtags ="SaveThePrincess,indiegames,indiedev";
-		link = androidURL;
 		// The hashtags are comma separated and not escaped.
 		Application.OpenURL(TWITTER_URL + "?text=" + WWW.EscapeURL(title) + "&url=" + WWW.EscapeURL(link )+"&hashtags="+hashtags);
 	}
