@@ -33,15 +33,8 @@ public class GoogleAdsScript : MonoBehaviour {
 	
 	void OnDestroy()
 	{
-	    // Clean up the Banner and Interstitial
-	    if (bannerView != null)
-	    {
-	        bannerView.Destroy();
-	    }
-	    if (interstitial != null)
-	    {
-	        interstitial.Destroy();
-	    }
+	    // Same clean-up as on quit
+	    OnApplicationQuit();
 	}
 
 	void OnApplicationQuit()
